@@ -1,0 +1,81 @@
+using System;
+using System.Linq;
+using System.IO;
+using System.Diagnostics;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Security.AccessControl;
+
+namespace FolderLauncher
+{
+    class Program
+    {
+        public static string nl = Environment.NewLine;
+        public static string tempPath = Path.GetTempPath();
+        public static string collectionPath = Environment.CurrentDirectory;
+        public static string collectionName = "Police Quest Collection";
+        public static string ErrLog = tempPath + "\\" + collectionName + "_ERR.LOG";
+        public static string shortcutFolder = collectionName;
+        public static string shortcutFolderPath = collectionPath + "\\" + shortcutFolder;
+
+        public static FileStream fileStream;
+        public static StreamWriter streamWriter;
+
+        static void Main(string[] args)
+        {
+            if (Directory.Exists(shortcutFolderPath))
+            {
+                try
+                {
+                    Process proc = new Process();
+
+                    try
+                    {
+                        Process.Start("Explorer", shortcutFolderPath);
+                    }
+                    catch (Win32Exception ex)
+                    {
+                        string errMsg = "Error: " + ex.Message;
+                        MessageBox.Show(errMsg, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        WriteLog("Error: " + DateTime.Now.ToString("MM/dd/yyyy, h:mm:ss tt") + " " + ex.Message);
+                    }
+                }
+                catch (Exception) { /* ignored */ }
+            }
+            else
+            {
+                MessageBox.Show("Shortcut Folder not found!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        public static void OpenFile()
+        {
+            string fileName = ErrLog;
+
+            if (File.Exists(fileName))
+            {
+                fileStream = new FileStream(fileName, FileMode.Append, FileAccess.Write);
+            }
+            else
+            {
+                fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
+            }
+
+            streamWriter = new StreamWriter(fileStream);
+        }
+
+        public static void WriteLog(string strComments)
+        {
+            OpenFile();
+            streamWriter.WriteLine(strComments);
+            CloseFile();
+        }
+
+        public static void CloseFile()
+        {
+            streamWriter.Close();
+            fileStream.Close();
+        }
+
+    }
+}
