@@ -1,9 +1,13 @@
+using System;
 using System.Diagnostics;
+using System.Windows.Forms;
 
 namespace DiagnosticTool
 {
 	public class StdOutput
 	{
+		public static TextBox textBox;
+
 		public delegate void SetTextCallback(string value);
 
 		public static void GotData(object sendingProcess, DataReceivedEventArgs outLine)
@@ -16,6 +20,14 @@ namespace DiagnosticTool
 
 		public static void SetText(string value)
 		{
+			if (textBox.InvokeRequired)
+			{
+				textBox.Invoke(new SetTextCallback(SetText), value);
+			}
+			else
+			{
+				textBox.AppendText(value + Environment.NewLine);
+			}
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace FolderLauncher
         public static string collectionName = "Police Quest Collection";
         public static string ErrLog = tempPath + "\\" + collectionName + "_ERR.LOG";
         public static string shortcutFolder = collectionName;
-        public static string shortcutFolderPath = collectionPath + "\\" + shortcutFolder;
+        public static string shortcutFolderPath = Path.Combine(collectionPath, shortcutFolder);
 
         public static FileStream fileStream;
         public static StreamWriter streamWriter;
