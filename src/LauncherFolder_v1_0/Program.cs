@@ -27,8 +27,6 @@ namespace FolderLauncher
             {
                 try
                 {
-                    Process proc = new Process();
-
                     try
                     {
                         Process.Start("Explorer", shortcutFolderPath);
@@ -50,15 +48,13 @@ namespace FolderLauncher
 
         public static void OpenFile()
         {
-            string fileName = ErrLog;
-
-            if (File.Exists(fileName))
+            if (File.Exists(ErrLog))
             {
-                fileStream = new FileStream(fileName, FileMode.Append, FileAccess.Write);
+                fileStream = new FileStream(ErrLog, FileMode.Append, FileAccess.Write);
             }
             else
             {
-                fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
+                fileStream = new FileStream(ErrLog, FileMode.Create, FileAccess.Write);
             }
 
             streamWriter = new StreamWriter(fileStream);
