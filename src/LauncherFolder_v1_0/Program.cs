@@ -33,8 +33,7 @@ namespace FolderLauncher
                     }
                     catch (Win32Exception ex)
                     {
-                        string errMsg = "Error: " + ex.Message;
-                        MessageBox.Show(errMsg, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show("Error: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         WriteLog("Error: " + DateTime.Now.ToString("MM/dd/yyyy, h:mm:ss tt") + " " + ex.Message);
                     }
                 }
