@@ -1,10 +1,8 @@
 using System;
-using System.Linq;
 using System.IO;
 using System.Diagnostics;
 using System.ComponentModel;
 using System.Windows.Forms;
-using System.Security.AccessControl;
 
 namespace FolderLauncher
 {
